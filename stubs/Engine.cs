@@ -98,7 +98,6 @@ public class Component : Object
 {
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
-    public string tag => gameObject.tag;
     public override string name { get => gameObject.name; set => gameObject.name = value; }
 
     public bool CompareTag(string tag) => gameObject.tag == tag;
