@@ -72,11 +72,11 @@ public class beginThrowingScript : MonoBehaviour
     {
         if (other.CompareTag("Locomotive"))
         {
-            veAudio.PlayOneShot(veAudio.clip); //playing passenger end (gasp)
             dontPlay = true;
             vlAudio.Stop(); //stopping all audio
             vsAudio.Stop();
             veAudio.Stop();
+            veAudio.PlayOneShot(veAudio.clip); //playing passenger end (gasp) after the stop, so it isn't cut
         }
          
     }

@@ -43,8 +43,8 @@ public class PassengerTests
         Assert.Equal(6, lines.Count(l => l == enter + " Score: one shot PointUp"));
         Assert.Contains(enter + 1 + " lol", lines);
         Assert.Contains(enter + 86 + " Bump: play ScreamLoop", lines);
-        string[] leaving = lines.SkipWhile(l => !l.EndsWith(" Bump: one shot Gasp")).Select(l => l.Substring(l.IndexOf(' '))).ToArray();
-        Assert.Equal(new[] { " Bump: one shot Gasp", " Bump: stop ScreamLoop", " Bump: stop Scream", " Bump: stop Gasp" }, leaving);
+        string[] leaving = lines.SkipWhile(l => !l.EndsWith(" Bump: stop ScreamLoop")).Select(l => l.Substring(l.IndexOf(' '))).ToArray();
+        Assert.Equal(new[] { " Bump: stop ScreamLoop", " Bump: stop Scream", " Bump: stop Gasp", " Bump: one shot Gasp" }, leaving);
         Assert.Equal(60, Score.score);
         Assert.Equal(0, Carriage.passengerCounter);
         Assert.Contains(GameObject.Find("Ragdoll(Clone)").transform.position, Carriage.throwWaypoints.Select(w => w.transform.position));
