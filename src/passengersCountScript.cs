@@ -14,8 +14,8 @@ public class passengersCountScript : MonoBehaviour
     public GameObject[] flyToPoints;
 
     /// <summary>
-    /// Once true, passengers touching the train are neither counted nor destroyed; the shown code
-    /// never sets it back to false.
+    /// Once true, passengers touching the train are neither counted nor destroyed; nothing sets it
+    /// back to false.
     /// </summary>
     public bool amountHit;
     void OnCollisionEnter(Collision other)
